@@ -1,0 +1,81 @@
+using UnityEngine;
+
+
+public class GeRenQuXianTu : MonoBehaviour {
+
+    public Canvas personalTongJi;
+    public Canvas personal;
+	public Canvas Tools;
+    public GameObject TagetItem;
+    public UnityEngine.UI.MaskableGraphic Item;
+
+    public UnityEngine.UI.Text UserName;
+	// Use this for initialization
+	void Start () {
+	   
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+
+	/// <summary>
+	/// Counts calls, including ones with no matching name. The first call enables Test so Unity
+	/// runs its Start. Start never reruns on its own, so later calls send it again.
+	/// </summary>
+	int click;
+	public void OnPointerClick(string name) {
+		Tools.enabled=false;
+		personal.gameObject.SetActive(false);
+		personalTongJi.gameObject.SetActive(true);
+		personalTongJi.enabled=true;
+		Test T=TagetItem.GetComponent<Test>();
+		
+		T.id=PlayerPrefs.GetString("id");
+	   if (name == "1") {
+            UserName.text = "最近一周步数";
+            // cType 0 is weekly steps, 1 weekly distance, 2 monthly steps.
+            T.cType = 0;
+
+            if(click>0)
+            {
+            	T.SendMessage("Start");
+            }
+            else
+            {	
+            	T.enabled=true;
+            }
+        }
+            
+
+        else if (name == "2") {
+            UserName.text = "最近一周里程";
+            T.cType = 1;
+            if(click>0)
+            {
+            	T.SendMessage("Start");
+            }
+            else
+            {
+            	T.enabled=true;
+            }
+        } 
+
+        else if (name == "3") {
+            UserName.text = "当月步数";
+            T.cType = 2;
+            if(click>0)
+            {
+            	T.SendMessage("Start");
+            }
+            else
+            {
+            	T.enabled=true;
+            }
+        } 
+        
+        click++;
+    }
+}

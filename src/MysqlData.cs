@@ -1,0 +1,412 @@
+using UnityEngine;
+using System.Collections;
+using System.Xml;
+using LitJson;
+using System;
+using System.Collections.Generic;
+
+
+public class MysqlData : MonoBehaviour
+{
+	public static ArrayList SelectTable;
+
+	/// <summary>
+	/// 查询相关函数
+	/// </summary>
+	public static IEnumerator MySqlSelect(string Url,string table, string items, string itemsName, string col, string op, string values)
+	{
+	    string ipaddress=Url+"SelectWhere";
+		WWWForm form = new WWWForm();    //post表单
+		form.AddField("tableName", table);
+		form.AddField("items", items);
+		form.AddField("col", col);
+		form.AddField("op", op);
+		form.AddField("values", values);
+		WWW www_data = new WWW(ipaddress, form);
+		yield return www_data;           //等待返回结果
+		
+		if (www_data.error != null)
+		{
+			Debug.Log(www_data.error);
+		}
+		else if (www_data.isDone)
+		{
+			try{
+				SelectTable = new ArrayList();
+				XmlDocument xmlDoc = new XmlDocument();
+				xmlDoc.XmlResolver = null;
+				xmlDoc.LoadXml(www_data.text);
+				JsonData jd = JsonMapper.ToObject(xmlDoc.InnerText);
+				jd = jd[table];
+				
+				for (var i=0;i<jd.Count; i++)
+				{
+					string aa=string.Empty;
+					foreach(string item in itemsName.Split('~'))
+					{
+						aa=aa+jd[i][item]+"|";
+					}
+					SelectTable.Add(aa);
+					
+				}	
+				Debug.Log("查询 POST请求成功 ");
+			}
+			catch (Exception ex)
+			{
+				Debug.Log(ex.Message);
+			};
+		}
+	}
+	public static IEnumerator MySqlSelect(string Url,string table, string items, string itemsName, string col, string op, string values,string DebugLog)
+	{
+	    string ipaddress=Url+"SelectWhere";
+		WWWForm form = new WWWForm();    //post表单
+		form.AddField("tableName", table);
+		form.AddField("items", items);
+		form.AddField("col", col);
+		form.AddField("op", op);
+		form.AddField("values", values);
+		WWW www_data = new WWW(ipaddress, form);
+		yield return www_data;           //等待返回结果
+		
+		if (www_data.error != null)
+		{
+			Debug.Log(www_data.error);
+		}
+		else if (www_data.isDone)
+		{
+			try{
+				SelectTable = new ArrayList();
+				XmlDocument xmlDoc = new XmlDocument();
+				xmlDoc.XmlResolver = null;
+				xmlDoc.LoadXml(www_data.text);
+				JsonData jd = JsonMapper.ToObject(xmlDoc.InnerText);
+				jd = jd[table];
+				
+				for (var i=0;i<jd.Count; i++)
+				{
+					string aa=string.Empty;
+					foreach(string item in itemsName.Split('~'))
+					{
+						aa=aa+jd[i][item]+"|";
+					}
+					SelectTable.Add(aa);
+					
+				}	
+				Debug.Log(DebugLog+":查询 POST请求成功 ");
+			}
+			catch (Exception ex)
+			{
+				Debug.Log(DebugLog+":"+ex.Message);
+			};
+		}
+	}
+	/// <summary>
+	/// 更新相关函数
+	/// </summary>
+	public static IEnumerator MySqlInsert( string Url,string table, string values)
+	{
+	    string ipaddress=Url+"InsertInto";
+		WWWForm form = new WWWForm();    //post表单
+		form.AddField("tableName", table);
+		form.AddField("values", values);
+
+		WWW www = new WWW(ipaddress, form);
+		yield return www;
+		if (www.error != null)
+		{
+			Debug.Log("error :"+www.error);
+		}
+		else
+		{			
+			try{
+				XmlDocument xmlDoc = new XmlDocument();
+				xmlDoc.XmlResolver = null;
+				xmlDoc.LoadXml(www.text);
+				JsonData jd = JsonMapper.ToObject(xmlDoc.InnerText);
+				jd = jd[table];
+				Debug.Log("插入 POST请求成功 ");
+			}
+			catch (Exception ex)
+			{
+				Debug.Log(ex.Message);
+			}
+		}
+	}
+	public static IEnumerator MySqlInsert( string Url,string table, string col,string values)
+	{
+	    string ipaddress=Url+"ExInsertInto";
+		WWWForm form = new WWWForm();    //post表单
+		form.AddField("tableName", table);
+		form.AddField("col", col);
+		form.AddField("values", values);
+
+		WWW www = new WWW(ipaddress, form);
+		yield return www;
+		if (www.error != null)
+		{
+			Debug.Log("error :"+www.error);
+		}
+		else
+		{			
+			try{
+				XmlDocument xmlDoc = new XmlDocument();
+				xmlDoc.XmlResolver = null;
+				xmlDoc.LoadXml(www.text);
+				JsonData jd = JsonMapper.ToObject(xmlDoc.InnerText);
+				jd = jd[table];
+				Debug.Log("插入 POST请求成功 ");
+			}
+			catch (Exception ex)
+			{
+				Debug.Log(ex.Message);
+			}
+		}
+	}
+	public static IEnumerator MySqlInsert( string Url,string table, string col,string values,string DebugLog)
+	{
+	    string ipaddress=Url+"ExInsertInto";
+		WWWForm form = new WWWForm();    //post表单
+		form.AddField("tableName", table);
+		form.AddField("col", col);
+		form.AddField("values", values);
+
+		WWW www = new WWW(ipaddress, form);
+		yield return www;
+		if (www.error != null)
+		{
+			Debug.Log("error :"+www.error);
+		}
+		else
+		{			
+			try{
+				XmlDocument xmlDoc = new XmlDocument();
+				xmlDoc.XmlResolver = null;
+				xmlDoc.LoadXml(www.text);
+				JsonData jd = JsonMapper.ToObject(xmlDoc.InnerText);
+				jd = jd[table];
+				Debug.Log(DebugLog+":插入 POST请求成功 ");
+			}
+			catch (Exception ex)
+			{
+				Debug.Log(DebugLog+":"+ex.Message);
+			}
+		}
+	}
+	public static IEnumerator MySqlUpdate( string Url,string table, string col,string values, string selectkey, string selectvalue)
+	{
+	    string ipaddress=Url+"UpdateInto";
+		WWWForm form = new WWWForm();    //post表单
+		form.AddField("tableName", table);
+		form.AddField("cols", col);
+		form.AddField("colsvalues", values);
+		form.AddField("selectkey",selectkey );
+		form.AddField("selectvalue", selectvalue);
+		
+		WWW www = new WWW(ipaddress, form);
+		yield return www;
+		if (www.error != null)
+		{
+			Debug.Log("error :"+www.error);
+		}
+		else
+		{			
+			try{
+				XmlDocument xmlDoc = new XmlDocument();
+				xmlDoc.XmlResolver = null;
+				xmlDoc.LoadXml(www.text);
+				JsonData jd = JsonMapper.ToObject(xmlDoc.InnerText);
+				jd = jd[table];
+				
+				Debug.Log("更新 POST请求成功 ");
+			}
+			catch (Exception ex)
+			{
+				Debug.Log(ex.Message);
+			}
+		}
+	}
+	public static IEnumerator MySqlUpdate( string Url,string table, string col,string values, string selectkey, string selectvalue,string DebugLog)
+	{
+	    string ipaddress=Url+"UpdateInto";
+		WWWForm form = new WWWForm();    //post表单
+		form.AddField("tableName", table);
+		form.AddField("cols", col);
+		form.AddField("colsvalues", values);
+		form.AddField("selectkey",selectkey );
+		form.AddField("selectvalue", selectvalue);
+		
+		WWW www = new WWW(ipaddress, form);
+		yield return www;
+		if (www.error != null)
+		{
+			Debug.Log("error :"+www.error);
+		}
+		else
+		{			
+			try{
+				XmlDocument xmlDoc = new XmlDocument();
+				xmlDoc.XmlResolver = null;
+				xmlDoc.LoadXml(www.text);
+				JsonData jd = JsonMapper.ToObject(xmlDoc.InnerText);
+				jd = jd[table];
+				
+				Debug.Log(DebugLog+"更新 POST请求成功 ");
+			}
+			catch (Exception ex)
+			{
+				Debug.Log(DebugLog+":"+ex.Message);
+			}
+		}
+	}
+	/// <summary>
+	/// 删除相关
+	/// </summary>
+	public static IEnumerator MySqlDelete(string Url,string table, string col, string values)
+	{
+	    string ipaddress=Url+"Delete";
+		WWWForm form = new WWWForm();    //post表单
+		form.AddField("tableName", table);
+		form.AddField("cols", col);
+		form.AddField("colsvalues", values);
+		
+		WWW www = new WWW(ipaddress, form);
+		yield return www;
+		if (www.error != null)
+		{
+			Debug.Log("error :"+www.error);
+		}
+		else
+		{			
+			try{
+				XmlDocument xmlDoc = new XmlDocument();
+				xmlDoc.XmlResolver = null;
+				xmlDoc.LoadXml(www.text);
+				JsonData jd = JsonMapper.ToObject(xmlDoc.InnerText);
+				jd = jd[table];
+				Debug.Log("删除 POST请求成功 ");
+			}
+			catch (Exception ex)
+			{
+				Debug.Log(ex.Message);
+			}
+		}
+	}
+	public static IEnumerator MySqlDelete(string Url,string table, string col, string values,string DebugLog)
+	{
+	    string ipaddress=Url+"Delete";
+		WWWForm form = new WWWForm();    //post表单
+		form.AddField("tableName", table);
+		form.AddField("cols", col);
+		form.AddField("colsvalues", values);
+		
+		WWW www = new WWW(ipaddress, form);
+		yield return www;
+		if (www.error != null)
+		{
+			Debug.Log("error :"+www.error);
+		}
+		else
+		{			
+			try{
+				XmlDocument xmlDoc = new XmlDocument();
+				xmlDoc.XmlResolver = null;
+				xmlDoc.LoadXml(www.text);
+				JsonData jd = JsonMapper.ToObject(xmlDoc.InnerText);
+				jd = jd[table];
+				Debug.Log(DebugLog+"删除 POST请求成功 ");
+			}
+			catch (Exception ex)
+			{
+				Debug.Log(DebugLog+":"+ex.Message);
+			}
+		}
+	}
+
+
+	/// <summary>
+	/// 执行sql语句
+	/// </summary>
+	public static IEnumerator MySqlExecuteQuery( string Url,string cols,string SqlExecute)
+	{
+	    string ipaddress=Url+"ExecuteQuery";
+		WWWForm form = new WWWForm();    //post表单
+		form.AddField("sqlString", SqlExecute);
+		
+		
+		WWW www = new WWW(ipaddress, form);
+		yield return www;
+		if (www.error != null)
+		{
+			Debug.Log("error :"+www.error);
+		}
+		else
+		{			
+			try{
+				SelectTable = new ArrayList();
+				XmlDocument xmlDoc = new XmlDocument();
+				xmlDoc.XmlResolver = null;
+				xmlDoc.LoadXml(www.text);
+				JsonData jd = JsonMapper.ToObject(xmlDoc.InnerText);
+				Debug.Log(xmlDoc.InnerText);
+				jd = jd["Table"];
+				for (var i=0;i<jd.Count; i++)
+				{
+					string aa=string.Empty;
+					foreach(string item in cols.Split('~'))
+					{
+						aa=aa+jd[i][item]+"|";
+					}
+					SelectTable.Add(aa);
+					
+				}	
+				Debug.Log("Execute POST请求成功 ");
+			}
+			catch (Exception ex)
+			{
+				Debug.Log(ex.Message);
+			};
+		}
+	}
+	public static IEnumerator MySqlExecuteQuery( string Url,string cols,string SqlExecute,string DebugLog)
+	{
+	    string ipaddress=Url+"ExecuteQuery";
+		WWWForm form = new WWWForm();    //post表单
+		form.AddField("sqlString", SqlExecute);
+		
+		
+		WWW www = new WWW(ipaddress, form);
+		yield return www;
+		if (www.error != null)
+		{
+			Debug.Log("error :"+www.error);
+		}
+		else
+		{			
+			try{
+				SelectTable = new ArrayList();
+				XmlDocument xmlDoc = new XmlDocument();
+				xmlDoc.XmlResolver = null;
+				xmlDoc.LoadXml(www.text);
+				JsonData jd = JsonMapper.ToObject(xmlDoc.InnerText);
+				jd = jd["Table"];
+				for (var i=0;i<jd.Count; i++)
+				{
+					string aa=string.Empty;
+					foreach(string item in cols.Split('~'))
+					{
+						aa=aa+jd[i][item]+"|";
+					}
+					SelectTable.Add(aa);
+					
+				}	
+				Debug.Log(DebugLog+"Execute POST请求成功 ");
+			}
+			catch (Exception ex)
+			{
+				Debug.Log(SqlExecute);
+				Debug.Log(DebugLog+":"+ex.Message);
+			};
+		}
+	}
+}
