@@ -28,11 +28,12 @@ public class BeiRenXinXi : MonoBehaviour,IPointerClickHandler {
 	}
 
     /// <summary>
-    /// The object name must be name_id: "ChengYuan_12" gives "ChengYuan" and "12". A name without
-    /// '_' throws.
+    /// The object name must be name_id: "ChengYuan_12" gives "ChengYuan" and "12". A tap on a part
+    /// whose name has no '_' does nothing.
     /// </summary>
     public void OnPointerClick(PointerEventData eventData) {
         string ss=eventData.pointerEnter.name;
+        if (!ss.Contains("_")) return;
         string name = ss.Split('_')[0].ToString();
         string id = ss.Split('_')[1].ToString();
 

@@ -22,7 +22,7 @@ public class GeRenQuXianTu : MonoBehaviour {
 
 
 	/// <summary>
-	/// Counts calls, including ones with no matching name. The first call enables Test so Unity
+	/// Counts the calls that pick a chart. The first one enables Test so Unity
 	/// runs its Start. Start never reruns on its own, so later calls send it again.
 	/// </summary>
 	int click;
@@ -75,6 +75,7 @@ public class GeRenQuXianTu : MonoBehaviour {
             	T.enabled=true;
             }
         } 
+        else return;
         
         click++;
     }

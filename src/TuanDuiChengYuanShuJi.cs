@@ -90,13 +90,13 @@ public class TuanDuiChengYuanShuJi : MonoBehaviour
             if ((float)jpg.width > (float)jpg.height)
             {
                 size = jpg.height < 200 ? 200 : jpg.height;
-                hoffiec = size / 2;
+                hoffiec = (jpg.width - size) / 2;
             }
             else
             {
 
                 size =jpg.width < 200 ? 200 : jpg.width;
-                voffiec = size / 2;
+                voffiec = (jpg.height - size) / 2;
             }
             string ImageByteToString = size.ToString() + "_" + hoffiec.ToString() + "_" + voffiec.ToString();
             GbValue.SaveData<string>("TeamImageOther", ImageByteToString);

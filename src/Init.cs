@@ -1,0 +1,18 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+namespace Settings
+{
+	// 启动脚本：取服务器时间
+	public class Init : MonoBehaviour
+	{
+		public static DateTime ServiceTiem;
+
+		IEnumerator Start()
+		{
+			yield return StartCoroutine(MysqlData.MySqlExecuteQuery(GbValue.WSIP, "now", "select now() as now", "服务器时间"));
+			ServiceTiem = DateTime.Parse(MysqlData.SelectTable[0].ToString().Split('|')[0]);
+		}
+	}
+}
