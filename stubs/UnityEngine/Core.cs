@@ -103,6 +103,7 @@ namespace UnityEngine
             {
                 Component c = component.Clone();
                 c.gameObject = copy;
+                if (c is MonoBehaviour behaviour) behaviour.started = false;
                 copy.components.Add(c);
             }
             copy.transform.children = new List<Transform>();
