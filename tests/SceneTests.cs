@@ -34,6 +34,12 @@ public class SceneTests
         return Scene.Screen().Where(l => l.StartsWith(prefix)).ToArray();
     }
 
+    /// <summary>The charts' points, one a day, shown as "MM-dd: value".</summary>
+    static string[] Points()
+    {
+        return Scene.Screen().Where(l => l.Length > 5 && l[2] == '-' && l[5] == ':').ToArray();
+    }
+
     static T Find<T>(string name) where T : class { return GameObject.Find(name).GetComponent<T>(); }
 
     [Theory]
@@ -112,11 +118,11 @@ public class SceneTests
         Start("1");
         Tap("Tab_Team", "ChengYuan_2");
         Assert.Equal(new[] { "BeiRen_Name: Bob", "BeiRen_Steps: 61000", "BeiRen_FanHui_Text: 返回" }, Shown("BeiRen_"));
-        Assert.Equal(7 + 7 + DateTime.Today.Day, Scene.Screen().Count(l => l.Length > 5 && l[2] == '-' && l[5] == ':'));
+        Assert.Equal(7 + 7 + DateTime.Today.Day, Points().Length);
         Assert.True(Find<Button>("BeiRen_FanHui").interactable);
         Tap("BeiRen_FanHui", "ChengYuan_3");
         Assert.Equal(new[] { "BeiRen_Name: Carol", "BeiRen_Steps: 47000", "BeiRen_FanHui_Text: 返回" }, Shown("BeiRen_"));
-        Assert.Equal(7 + 7 + DateTime.Today.Day, Scene.Screen().Count(l => l.EndsWith(": 0") && l[2] == '-'));
+        Assert.Equal(7 + 7 + DateTime.Today.Day, Points().Count(p => p.EndsWith(": 0")));
     }
 
     [Fact]
@@ -137,7 +143,7 @@ public class SceneTests
         Start("1");
         Tap("Tab_Personal", "QuXian_3", "Tab_Personal", button);
         Assert.Equal(new[] { "TongJi_Title: " + title }, Shown("TongJi_Title"));
-        string[] points = Scene.Screen().Where(l => l.Length > 5 && l[2] == '-' && l[5] == ':').ToArray();
+        string[] points = Points();
         Assert.Equal(days == 0 ? DateTime.Today.Day : days, points.Length);
         Assert.Equal(DateTime.Today.ToString("MM-dd") + ": " + today, points.Last());
         if (days == 7) Assert.Equal(DateTime.Today.AddDays(-3).ToString("MM-dd") + ": 0", points[3]);
@@ -151,7 +157,7 @@ public class SceneTests
         Find<GeRenQuXianTu>("Personal").OnPointerClick("4");
         Tap("Tab_Personal", "QuXian_1");
         Assert.True(Find<Test>("TongJi_Chart").enabled);
-        Assert.Equal(7, Scene.Screen().Count(l => l.Length > 5 && l[2] == '-' && l[5] == ':'));
+        Assert.Equal(7, Points().Length);
     }
 
     [Fact]
