@@ -187,13 +187,14 @@ public class Scene
     /// <summary>A tap on a button (when it can be tapped) or on an object by its name; false when there is neither.</summary>
     public bool Tap(string name)
     {
+        GameObject target = GameObject.Find(name);
         if (buttons.TryGetValue(name, out var button))
         {
             if (button.button.interactable && button.button.gameObject.activeInHierarchy) button.call();
+            Player.Run();
         }
-        else if (GameObject.Find(name) != null) Player.Tap(GameObject.Find(name));
+        else if (target != null) Player.Tap(target);
         else return false;
-        Player.Run();
         return true;
     }
 
