@@ -43,7 +43,10 @@ IResult Answer(string key, Func<MySqlCommand, object> run, string sql, params st
     }
 }
 
-string Parameters(int count, int from = 0) => string.Join(",", Enumerable.Range(from, count).Select(i => "@v" + i));
+string Parameters(int count) => string.Join(",", Enumerable.Range(0, count).Select(i => "@v" + i));
+
+// Insert, update and delete answer the count of rows changed.
+IResult Change(HttpRequest r, string sql, string[] values) => Answer(r.Form["tableName"], c => c.ExecuteNonQuery(), sql, values);
 
 app.MapPost("/ExecuteQuery", (HttpRequest r) => Answer("Table", Rows, r.Form["sqlString"]));
 
@@ -65,14 +68,14 @@ app.MapPost("/SelectWhere", (HttpRequest r) =>
 app.MapPost("/InsertInto", (HttpRequest r) =>
 {
     string[] values = List(r.Form["values"]);
-    return Answer(r.Form["tableName"], c => c.ExecuteNonQuery(), "INSERT INTO " + Name(r.Form["tableName"]) + " VALUES (" + Parameters(values.Length) + ")", values);
+    return Change(r, "INSERT INTO " + Name(r.Form["tableName"]) + " VALUES (" + Parameters(values.Length) + ")", values);
 });
 
 app.MapPost("/ExInsertInto", (HttpRequest r) =>
 {
     string[] values = List(r.Form["values"]);
     string cols = string.Join(",", List(r.Form["col"]).Select(Name));
-    return Answer(r.Form["tableName"], c => c.ExecuteNonQuery(), "INSERT INTO " + Name(r.Form["tableName"]) + " (" + cols + ") VALUES (" + Parameters(values.Length) + ")", values);
+    return Change(r, "INSERT INTO " + Name(r.Form["tableName"]) + " (" + cols + ") VALUES (" + Parameters(values.Length) + ")", values);
 });
 
 app.MapPost("/UpdateInto", (HttpRequest r) =>
@@ -80,14 +83,14 @@ app.MapPost("/UpdateInto", (HttpRequest r) =>
     string[] cols = List(r.Form["cols"]), values = List(r.Form["colsvalues"]);
     string set = string.Join(",", cols.Select((c, i) => Name(c) + "=@v" + i));
     string sql = "UPDATE " + Name(r.Form["tableName"]) + " SET " + set + " WHERE " + Name(r.Form["selectkey"]) + "=@v" + values.Length;
-    return Answer(r.Form["tableName"], c => c.ExecuteNonQuery(), sql, values.Append((string)r.Form["selectvalue"]).ToArray());
+    return Change(r, sql, values.Append((string)r.Form["selectvalue"]).ToArray());
 });
 
 app.MapPost("/Delete", (HttpRequest r) =>
 {
     string[] cols = List(r.Form["cols"]), values = List(r.Form["colsvalues"]);
     string where = string.Join(" AND ", cols.Select((c, i) => Name(c) + "=@v" + i));
-    return Answer(r.Form["tableName"], c => c.ExecuteNonQuery(), "DELETE FROM " + Name(r.Form["tableName"]) + " WHERE " + where, values);
+    return Change(r, "DELETE FROM " + Name(r.Form["tableName"]) + " WHERE " + where, values);
 });
 
 string photos = Path.Combine(AppContext.BaseDirectory, "photos");
