@@ -117,10 +117,10 @@ public class Scene
         diTu.Item = map;
         diTu.thisCanvas = info.gameObject;
         diTu.tools = tools;
-        foreach (int match in new[] { 1, 2 })
+        for (int match = 1; match <= 5; match++)
         {
             Transform pic = Add<Image>("LeXingTeam_Pic_" + match, map.transform).transform;
-            string[] points = match == 1 ? new[] { "Gate", "Bridge", "Tower", "Pagoda", "Lake" } : new string[0];
+            string[] points = match == 1 || match == 5 ? new[] { "Gate", "Bridge", "Tower", "Pagoda", "Lake" } : new string[0];
             for (int i = 0; i < points.Length; i++)
                 Label("名字_" + points[i], pic, points[i]).transform.localPosition = new Vector3(i, i % 2, 0);
         }

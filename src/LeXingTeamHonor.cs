@@ -31,7 +31,8 @@ public class LeXingTeamHonor : MonoBehaviour {
 		IEnumerator yy2 = MysqlData.MySqlExecuteQuery(GbValue.WSIP,_cols, sql);
 		yield return StartCoroutine(yy2);
 		ArrayList ChengYuan=MysqlData.SelectTable;
-		_TeamName.text=ChengYuan[0].ToString().Split('|')[2];
+		if (ChengYuan.Count > 0)
+			_TeamName.text=ChengYuan[0].ToString().Split('|')[2];
 		StopCoroutine(StartBingData());
 	}
 

@@ -24,6 +24,7 @@ public class MysqlData : MonoBehaviour
 		form.AddField("values", values);
 		WWW www_data = new WWW(ipaddress, form);
 		yield return www_data;           //等待返回结果
+		SelectTable = new ArrayList();
 		
 		if (www_data.error != null)
 		{
@@ -32,7 +33,6 @@ public class MysqlData : MonoBehaviour
 		else if (www_data.isDone)
 		{
 			try{
-				SelectTable = new ArrayList();
 				XmlDocument xmlDoc = new XmlDocument();
 				xmlDoc.XmlResolver = null;
 				xmlDoc.LoadXml(www_data.text);
@@ -68,6 +68,7 @@ public class MysqlData : MonoBehaviour
 		form.AddField("values", values);
 		WWW www_data = new WWW(ipaddress, form);
 		yield return www_data;           //等待返回结果
+		SelectTable = new ArrayList();
 		
 		if (www_data.error != null)
 		{
@@ -76,7 +77,6 @@ public class MysqlData : MonoBehaviour
 		else if (www_data.isDone)
 		{
 			try{
-				SelectTable = new ArrayList();
 				XmlDocument xmlDoc = new XmlDocument();
 				xmlDoc.XmlResolver = null;
 				xmlDoc.LoadXml(www_data.text);
@@ -336,6 +336,7 @@ public class MysqlData : MonoBehaviour
 		
 		WWW www = new WWW(ipaddress, form);
 		yield return www;
+		SelectTable = new ArrayList();
 		if (www.error != null)
 		{
 			Debug.Log("error :"+www.error);
@@ -343,7 +344,6 @@ public class MysqlData : MonoBehaviour
 		else
 		{			
 			try{
-				SelectTable = new ArrayList();
 				XmlDocument xmlDoc = new XmlDocument();
 				xmlDoc.XmlResolver = null;
 				xmlDoc.LoadXml(www.text);
@@ -377,6 +377,7 @@ public class MysqlData : MonoBehaviour
 		
 		WWW www = new WWW(ipaddress, form);
 		yield return www;
+		SelectTable = new ArrayList();
 		if (www.error != null)
 		{
 			Debug.Log("error :"+www.error);
@@ -384,7 +385,6 @@ public class MysqlData : MonoBehaviour
 		else
 		{			
 			try{
-				SelectTable = new ArrayList();
 				XmlDocument xmlDoc = new XmlDocument();
 				xmlDoc.XmlResolver = null;
 				xmlDoc.LoadXml(www.text);

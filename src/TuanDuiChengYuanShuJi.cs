@@ -13,7 +13,7 @@ public class TuanDuiChengYuanShuJi : MonoBehaviour
 
     public Image photo;
     // 组名
-    public static string GroupName;
+    public static string GroupName = string.Empty;
 
     enum cols
     {
@@ -64,9 +64,12 @@ public class TuanDuiChengYuanShuJi : MonoBehaviour
             chengYuan.transform.Find("LeXingTeam_ChengYuan_Name").name="ChengYuan_"+ChengYuan[i].ToString().Split('|')[0];
             
         }
-        GroupName = ChengYuan[0].ToString().Split('|')[2];
-        TeamName.text = GroupName;
-        StartCoroutine("GetWebImage",GbValue.DownLoadingImage + ChengYuan[0].ToString().Split('|')[3].ToString());
+        if (ChengYuan.Count > 0)
+        {
+            GroupName = ChengYuan[0].ToString().Split('|')[2];
+            TeamName.text = GroupName;
+            StartCoroutine("GetWebImage",GbValue.DownLoadingImage + ChengYuan[0].ToString().Split('|')[3].ToString());
+        }
 
 		StopCoroutine (StartBingData());
     }
@@ -76,9 +79,10 @@ public class TuanDuiChengYuanShuJi : MonoBehaviour
         if (PlayerPrefs.GetString("TeamImage")!=jpgString)
         {
             photo.sprite = Sprite.Create(new Texture2D(0, 0), new Rect(0, 0, 0, 0), new Vector2(0f, 0f));
-            PlayerPrefs.SetString("TeamImage", jpgString);
             WWW myWWW = new WWW(jpgString);
             yield return myWWW;
+            if (myWWW.error == null)
+                PlayerPrefs.SetString("TeamImage", jpgString);
             Texture2D jpg = myWWW.texture;
 
             //保存
@@ -89,13 +93,13 @@ public class TuanDuiChengYuanShuJi : MonoBehaviour
             float voffiec = 0f;
             if ((float)jpg.width > (float)jpg.height)
             {
-                size = jpg.height < 200 ? 200 : jpg.height;
+                size = jpg.height;
                 hoffiec = (jpg.width - size) / 2;
             }
             else
             {
 
-                size =jpg.width < 200 ? 200 : jpg.width;
+                size =jpg.width;
                 voffiec = (jpg.height - size) / 2;
             }
             string ImageByteToString = size.ToString() + "_" + hoffiec.ToString() + "_" + voffiec.ToString();

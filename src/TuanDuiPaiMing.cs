@@ -30,9 +30,6 @@ public class TuanDuiPaiMing : MonoBehaviour
     public static String MapName = String.Empty;
     private IEnumerator StartBingData(string id)
     {
-        /*测试活动结束后2*/
-        if (id == "5")
-            id = "1";
         /*清空小黄人*/
         ArrayList GameObjects = new ArrayList();
         GameObjects.Clear();
@@ -67,6 +64,8 @@ public class TuanDuiPaiMing : MonoBehaviour
         string _cols1 = string.Format("{0}~{1}~{2}", cols1.start_date.ToString(), cols1.end_date.ToString(), cols1.name.ToString());
         yield return StartCoroutine(MysqlData.MySqlExecuteQuery(GbValue.WSIP, _cols1, sql1));
         ArrayList PaiMing1 = MysqlData.SelectTable;
+        if (PaiMing1.Count == 0)
+            yield break;
         MapName = PaiMing1[0].ToString().Split('|')[2];
         DateTime startdate = DateTime.Parse(PaiMing1[0].ToString().Split('|')[0]);
         DateTime enddate = DateTime.Parse(PaiMing1[0].ToString().Split('|')[1]);

@@ -44,7 +44,7 @@ public class SceneTests
 
     [Theory]
     [InlineData("1", "[0, 0, 240, 240]")]
-    [InlineData("4", "[40, 0, 240, 240]")]
+    [InlineData("4", "[10, 0, 80, 80]")]
     public void TeamMembersAndTheCroppedPhoto(string id, string crop)
     {
         Start(id);
@@ -91,13 +91,29 @@ public class SceneTests
     {
         Start("1");
         Tap("Tab_Team", "DiTu_1");
-        Assert.Equal(new[] { "Text: Riverside", "Text: Sunrise", "Text: Hilltop" }, Shown("Text: "));
+        Assert.Equal(new[] { "Text: Riverside", "Text: Sunrise", "Text: Hilltop", "Text: Lakeside" }, Shown("Text: "));
         DateTime today = DateTime.Today, end = today.AddDays(12), begin = today.AddDays(-10);
         Assert.Equal(new[] { "LXT_HD_DateTime: " + begin.ToString("yyyy.M.d") + "-" + end.ToString("yyyy.M.d") }, Shown("LXT_HD_DateTime"));
         string days = ((end - Init.ServiceTiem).Days + 1).ToString().PadLeft(4, '0');
         Assert.Equal(Enumerable.Range(0, 4).Select(i => "LXT_HD_Day" + (i + 1) + ": [" + days[i] + "] at (0, 0, 0)"), Shown("LXT_HD_Day"));
         Assert.Equal(new[] { "My:Bridge: [XiaoRen] at (1.2, 0.7, 0)", "Other:Bridge: [XiaoRen] at (0.8, 0.7, 0)", "OtherClone:Pagoda: [XiaoRen] at (2.8, 0.7, 0)" },
             Scene.Screen().Where(l => l.Contains(":Bridge:") || l.Contains(":Pagoda:")));
+    }
+
+    [Fact]
+    public void AMemberAloneInATeamSeesTheMatchTheyTapAndAnEndedMatchShowsTheRankingOnly()
+    {
+        Start("8", log: true);
+        Tap("Tab_Team", "DiTu_5");
+        DateTime today = DateTime.Today;
+        Assert.Equal(new[] { "LXT_HD_DateTime: " + today.AddDays(-2).ToString("yyyy.M.d") + "-" + today.AddDays(5).ToString("yyyy.M.d") }, Shown("LXT_HD_DateTime"));
+        Assert.Equal(new[] { "Other:Tower: [XiaoRen] at (1.8, -0.3, 0)" }, Shown("Other"));
+        Assert.DoesNotContain(Scene.Screen(), l => l.Contains("Exception"));
+        Start("8", log: true);
+        Tap("Tab_Team", "DiTu_3");
+        Assert.Equal(4, Shown("Text: ").Length);
+        Assert.Empty(Shown("LXT_HD_"));
+        Assert.DoesNotContain(Scene.Screen(), l => l.Contains("Exception"));
     }
 
     [Fact]
