@@ -41,12 +41,12 @@ public class MysqlData : MonoBehaviour
 				
 				for (var i=0;i<jd.Count; i++)
 				{
-					string aa=string.Empty;
+					string row=string.Empty;
 					foreach(string item in itemsName.Split('~'))
 					{
-						aa=aa+jd[i][item]+"|";
+						row=row+jd[i][item]+"|";
 					}
-					SelectTable.Add(aa);
+					SelectTable.Add(row);
 					
 				}	
 				Debug.Log("查询 POST请求成功 ");
@@ -85,12 +85,12 @@ public class MysqlData : MonoBehaviour
 				
 				for (var i=0;i<jd.Count; i++)
 				{
-					string aa=string.Empty;
+					string row=string.Empty;
 					foreach(string item in itemsName.Split('~'))
 					{
-						aa=aa+jd[i][item]+"|";
+						row=row+jd[i][item]+"|";
 					}
-					SelectTable.Add(aa);
+					SelectTable.Add(row);
 					
 				}	
 				Debug.Log(DebugLog+":查询 POST请求成功 ");
@@ -352,12 +352,12 @@ public class MysqlData : MonoBehaviour
 				jd = jd["Table"];
 				for (var i=0;i<jd.Count; i++)
 				{
-					string aa=string.Empty;
+					string row=string.Empty;
 					foreach(string item in cols.Split('~'))
 					{
-						aa=aa+jd[i][item]+"|";
+						row=row+jd[i][item]+"|";
 					}
-					SelectTable.Add(aa);
+					SelectTable.Add(row);
 					
 				}	
 				Debug.Log("Execute POST请求成功 ");
@@ -392,12 +392,12 @@ public class MysqlData : MonoBehaviour
 				jd = jd["Table"];
 				for (var i=0;i<jd.Count; i++)
 				{
-					string aa=string.Empty;
+					string row=string.Empty;
 					foreach(string item in cols.Split('~'))
 					{
-						aa=aa+jd[i][item]+"|";
+						row=row+jd[i][item]+"|";
 					}
-					SelectTable.Add(aa);
+					SelectTable.Add(row);
 					
 				}	
 				Debug.Log(DebugLog+"Execute POST请求成功 ");
