@@ -14,7 +14,7 @@ public class BeiRenXinXi : MonoBehaviour,IPointerClickHandler {
     public GameObject LieBiao3;
     public Test LieBiao3Test;
 
-    bool uu=true;
+    bool firstLoad=true;
 
     public Button fanhui;
 	// Use this for initialization
@@ -32,10 +32,10 @@ public class BeiRenXinXi : MonoBehaviour,IPointerClickHandler {
     /// whose name has no '_' does nothing.
     /// </summary>
     public void OnPointerClick(PointerEventData eventData) {
-        string ss=eventData.pointerEnter.name;
-        if (!ss.Contains("_")) return;
-        string name = ss.Split('_')[0].ToString();
-        string id = ss.Split('_')[1].ToString();
+        string objectName=eventData.pointerEnter.name;
+        if (!objectName.Contains("_")) return;
+        string name = objectName.Split('_')[0];
+        string id = objectName.Split('_')[1];
 
         if (name == "ChengYuan")
         {
@@ -52,25 +52,25 @@ public class BeiRenXinXi : MonoBehaviour,IPointerClickHandler {
    
     /// <summary>
     /// Loads the three charts 0.5 s apart. Unity runs Start only the first time a component is
-    /// enabled, so after the first load (uu false) Start is restarted by hand.
+    /// enabled, so after the first load (firstLoad false) Start is restarted by hand.
     /// </summary>
     IEnumerator Loading(string id) {
         LieBiao1Test.id = id;
         LieBiao1Test.enabled=true;
         yield return new WaitForSeconds(0.5f);
-        if (!uu) { LieBiao1Test.StartCoroutine("Start"); };
+        if (!firstLoad) { LieBiao1Test.StartCoroutine("Start"); };
         LieBiao2Test.id = id;
         LieBiao2Test.enabled = true;
         yield return new WaitForSeconds(0.5f);
-        if (!uu) { LieBiao2Test.StartCoroutine("Start"); };
+        if (!firstLoad) { LieBiao2Test.StartCoroutine("Start"); };
         LieBiao3Test.id = id;
         LieBiao3Test.enabled = true;
         yield return new WaitForSeconds(0.5f);
-        if (!uu) { LieBiao3Test.StartCoroutine("Start"); };
+        if (!firstLoad) { LieBiao3Test.StartCoroutine("Start"); };
 
         // The back button unlocks only after all three charts, about 1.5 s after the click.
         thisBG.SetActive(false);
-        uu=false;
+        firstLoad=false;
         fanhui.interactable=true;
     }
 }
