@@ -11,7 +11,6 @@ public class LeXingTeamHonor : MonoBehaviour {
 	}
 	public GameObject Item;
 	public Text _TeamName;
-	string dd=string.Empty;
 
 	// Use this for initialization
 	void Start () {
@@ -23,13 +22,11 @@ public class LeXingTeamHonor : MonoBehaviour {
 	
 	IEnumerator StartBingData()
 	{
-		dd=PlayerPrefs.GetString("id");
 		long memberId;
 		long.TryParse(PlayerPrefs.GetString("id"), out memberId);
 		string sql=string.Format("SELECT cs1.id,cs1.`name`,gr.`name` FROM customer as cs left join customer as cs1 on cs.group_id=cs1.group_id left join `group` as gr on cs.group_id=gr.id where cs.id="+memberId+" and cs.`name`!=cs1.`name`");
 		string _cols=string.Format("{0}~{1}~{2}",cols.id.ToString(),cols.name.ToString(),cols.name1.ToString());
-		IEnumerator yy2 = MysqlData.MySqlExecuteQuery(GbValue.WSIP,_cols, sql);
-		yield return StartCoroutine(yy2);
+		yield return StartCoroutine(MysqlData.MySqlExecuteQuery(GbValue.WSIP,_cols, sql));
 		ArrayList ChengYuan=MysqlData.SelectTable;
 		if (ChengYuan.Count > 0)
 			_TeamName.text=ChengYuan[0].ToString().Split('|')[2];
