@@ -31,25 +31,24 @@ public class MapShuoMing : MonoBehaviour,IPointerClickHandler
 		{
 			TermListPlane.SetActive(true);
 			Null.enabled=true;
-		   ArrayList aa=new ArrayList();
-		   aa.Clear();
+		   ArrayList teamNames=new ArrayList();
 		   for(int m=0;m<TermListFather.transform.childCount;m++)
 		   {
 			   Destroy(TermListFather.transform.GetChild(m).gameObject);
 		   }
-		   foreach(string a in TuanDuiPaiMing.MatchGroup)
+		   foreach(string item in TuanDuiPaiMing.MatchGroup)
 		   {
-			   if(a.Split('|')[1].Equals(eventData.pointerEnter.name.Split(':')[1]))
+			   if(item.Split('|')[1].Equals(eventData.pointerEnter.name.Split(':')[1]))
 			   {
-				   aa.Add(a.Split('|')[0]);
+				   teamNames.Add(item.Split('|')[0]);
 			   }
 		   }
-		   foreach(string b in aa)
+		   foreach(string teamName in teamNames)
 		   {
 			    GameObject Term=Instantiate(TermList);
 				Term.transform.parent=TermListFather.transform;
 				Term.transform.localScale=new Vector3(1,1,1);
-				Term.transform.Find("LeXingTeam_ChengYuan_Name").GetComponent<Text>().text=b;
+				Term.transform.Find("LeXingTeam_ChengYuan_Name").GetComponent<Text>().text=teamName;
 		   }
 		}
 	}
