@@ -27,11 +27,10 @@ public class TuanDuiDiTu : MonoBehaviour,IPointerClickHandler,IPointerDownHandle
 	}
 	public void OnPointerClick(PointerEventData eventData)
 	{
-		string Nam = eventData.pointerEnter.name;
-		string PaZhao = eventData.pointerPress.name;
-		string k = Nam.Split ('_') [0].ToString ();
-		string id = Nam.Split ('_') [1].ToString ();
-		if((DownDelta-UpDelta).Equals (Vector2.zero) && k=="DiTu")
+		string objectName = eventData.pointerEnter.name;
+		string name = objectName.Split ('_') [0];
+		string id = objectName.Split ('_') [1];
+		if((DownDelta-UpDelta).Equals (Vector2.zero) && name=="DiTu")
 		{
 			setMap (id);
 		}

@@ -69,7 +69,6 @@ namespace UnityEngine
             IPointerDownHandler down = Handler<IPointerDownHandler>(target);
             IPointerUpHandler up = Handler<IPointerUpHandler>(target);
             IPointerClickHandler click = Handler<IPointerClickHandler>(target);
-            data.pointerPress = ((Component)click ?? (Component)down)?.gameObject;
             if (down != null) Guard(() => down.OnPointerDown(data));
             if (up != null) Guard(() => up.OnPointerUp(data));
             if (click != null) Guard(() => click.OnPointerClick(data));

@@ -20,7 +20,6 @@ namespace UnityEngine.EventSystems
     public class PointerEventData
     {
         public GameObject pointerEnter;
-        public GameObject pointerPress;
         public Vector2 delta;
     }
 
