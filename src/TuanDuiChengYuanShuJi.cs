@@ -34,7 +34,7 @@ public class TuanDuiChengYuanShuJi : MonoBehaviour
 
     IEnumerator StartBingData()
     {
-        // 获取成员所属组的名称，selelct所有成员的id，name，选择id,查询出所属组的名字
+        // 获取成员所属组的名称，select所有成员的id，name，选择id,查询出所属组的名字
         long customerId;
         long.TryParse(PlayerPrefs.GetString("id"), out customerId);
         string sql = string.Format("SELECT cs1.id,cs1.`name`,gr.`name`,cs1.photo FROM customer as cs left join customer as cs1 on cs.group_id=cs1.group_id left join `group` as gr on cs.group_id=gr.id where cs.id="+customerId+" and cs.`name`!=cs1.`name`");
@@ -56,7 +56,7 @@ public class TuanDuiChengYuanShuJi : MonoBehaviour
         }
         for (int i = 0; i < ChengYuan.Count; i++)
         {
-            GameObject chengYuan =(GameObject)Instantiate(Item);
+            GameObject chengYuan =Instantiate(Item);
 			string Name = ChengYuan[i].ToString().Split('|')[1];
             chengYuan.transform.parent = transform;
             chengYuan.transform.localScale = new Vector3(1,1,1);
@@ -68,7 +68,7 @@ public class TuanDuiChengYuanShuJi : MonoBehaviour
         {
             GroupName = ChengYuan[0].ToString().Split('|')[2];
             TeamName.text = GroupName;
-            StartCoroutine("GetWebImage",GbValue.DownLoadingImage + ChengYuan[0].ToString().Split('|')[3].ToString());
+            StartCoroutine("GetWebImage",GbValue.DownLoadingImage + ChengYuan[0].ToString().Split('|')[3]);
         }
 
 		StopCoroutine (StartBingData());
@@ -78,7 +78,7 @@ public class TuanDuiChengYuanShuJi : MonoBehaviour
     {
         if (PlayerPrefs.GetString("TeamImage")!=jpgString)
         {
-            photo.sprite = Sprite.Create(new Texture2D(0, 0), new Rect(0, 0, 0, 0), new Vector2(0f, 0f));
+            photo.sprite = Sprite.Create(new Texture2D(0, 0), new Rect(0, 0, 0, 0), Vector2.zero);
             WWW myWWW = new WWW(jpgString);
             yield return myWWW;
             if (myWWW.error == null)
@@ -89,32 +89,32 @@ public class TuanDuiChengYuanShuJi : MonoBehaviour
             byte[] ImageByte = jpg.EncodeToJPG();
             GbValue.SaveData<byte[]>("TeamImageByte", ImageByte);
             float size = 0f;
-            float hoffiec = 0f;
-            float voffiec = 0f;
-            if ((float)jpg.width > (float)jpg.height)
+            float hOffset = 0f;
+            float vOffset = 0f;
+            if (jpg.width > jpg.height)
             {
                 size = jpg.height;
-                hoffiec = (jpg.width - size) / 2;
+                hOffset = (jpg.width - size) / 2;
             }
             else
             {
 
                 size =jpg.width;
-                voffiec = (jpg.height - size) / 2;
+                vOffset = (jpg.height - size) / 2;
             }
-            string ImageByteToString = size.ToString() + "_" + hoffiec.ToString() + "_" + voffiec.ToString();
-            GbValue.SaveData<string>("TeamImageOther", ImageByteToString);
-            photo.sprite = Sprite.Create(jpg, new Rect(hoffiec, voffiec, size, size), new Vector2(0, 0));
+            string crop = size.ToString() + "_" + hOffset.ToString() + "_" + vOffset.ToString();
+            GbValue.SaveData<string>("TeamImageOther", crop);
+            photo.sprite = Sprite.Create(jpg, new Rect(hOffset, vOffset, size, size), Vector2.zero);
         }
         else
         {
             float size = float.Parse(GbValue.LoadData<string>("TeamImageOther").Split('_')[0]);
-            float hoffiec = float.Parse(GbValue.LoadData<string>("TeamImageOther").Split('_')[1]);
-            float voffiec = float.Parse(GbValue.LoadData<string>("TeamImageOther").Split('_')[2]);
+            float hOffset = float.Parse(GbValue.LoadData<string>("TeamImageOther").Split('_')[1]);
+            float vOffset = float.Parse(GbValue.LoadData<string>("TeamImageOther").Split('_')[2]);
             Texture2D jpg = new Texture2D((int)size, (int)size);//这里大小要设置跟原图大小一样，否则会花屏。
             if (jpg.LoadImage(GbValue.LoadData<byte[]>("TeamImageByte")))
             {
-                photo.sprite = Sprite.Create(jpg, new Rect(hoffiec, voffiec, size, size), new Vector2(0, 0));
+                photo.sprite = Sprite.Create(jpg, new Rect(hOffset, vOffset, size, size), Vector2.zero);
             }
         }
     }
