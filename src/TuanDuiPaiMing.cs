@@ -32,7 +32,6 @@ public class TuanDuiPaiMing : MonoBehaviour
     {
         /*清空小黄人*/
         ArrayList GameObjects = new ArrayList();
-        GameObjects.Clear();
         for (int i = 0; i < xiaorens.transform.childCount; i++)
         {
             if (xiaorens.transform.GetChild(i).name.Contains("Clone"))
@@ -40,9 +39,9 @@ public class TuanDuiPaiMing : MonoBehaviour
                 GameObjects.Add(xiaorens.transform.GetChild(i).gameObject);
             }
         }
-        foreach (GameObject aa in GameObjects)
+        foreach (GameObject clone in GameObjects)
         {
-            GameObject.DestroyObject(aa);
+            GameObject.DestroyObject(clone);
         }
         xiaoren.enabled = false;
         xiaoren1.enabled = false;
@@ -63,12 +62,12 @@ public class TuanDuiPaiMing : MonoBehaviour
 
         string _cols1 = string.Format("{0}~{1}~{2}", cols1.start_date.ToString(), cols1.end_date.ToString(), cols1.name.ToString());
         yield return StartCoroutine(MysqlData.MySqlExecuteQuery(GbValue.WSIP, _cols1, sql1));
-        ArrayList PaiMing1 = MysqlData.SelectTable;
-        if (PaiMing1.Count == 0)
+        ArrayList HuoDong = MysqlData.SelectTable;
+        if (HuoDong.Count == 0)
             yield break;
-        MapName = PaiMing1[0].ToString().Split('|')[2];
-        DateTime startdate = DateTime.Parse(PaiMing1[0].ToString().Split('|')[0]);
-        DateTime enddate = DateTime.Parse(PaiMing1[0].ToString().Split('|')[1]);
+        MapName = HuoDong[0].ToString().Split('|')[2];
+        DateTime startdate = DateTime.Parse(HuoDong[0].ToString().Split('|')[0]);
+        DateTime enddate = DateTime.Parse(HuoDong[0].ToString().Split('|')[1]);
         string _startdate = startdate.Year + "." + startdate.Month + "." + startdate.Day;
         string _enddate = enddate.Year + "." + enddate.Month + "." + enddate.Day;
 
@@ -100,7 +99,6 @@ public class TuanDuiPaiMing : MonoBehaviour
         if (Match.Count > 0)
         {
             MatchGroup = new ArrayList();
-            MatchGroup.Clear();
             string sql3 = string.Format("select * from map_points where map_id=" + Match[0].ToString().Split('|')[0] + " order by distance desc");
             string _cols4 = string.Format("{0}~{1}", cols4.point_name.ToString(), cols4.distance.ToString());
             yield return StartCoroutine(MysqlData.MySqlExecuteQuery(GbValue.WSIP, _cols4, sql3));
@@ -159,7 +157,7 @@ public class TuanDuiPaiMing : MonoBehaviour
                     }
                     else
                     {
-                        Image newXiaoren = (Image)Instantiate(xiaoren1);
+                        Image newXiaoren = Instantiate(xiaoren1);
                         newXiaoren.transform.parent = xiaoren1.transform.parent;
                         newXiaoren.transform.localScale = xiaoren1.transform.localScale;
 
