@@ -23,7 +23,7 @@ public class TuanDuiSaiShiShuJi : MonoBehaviour
 
     public void BingData()
     {
-        StartCoroutine(StartBingData1());
+        StartCoroutine(StartBingData());
     }
     private enum cols
     {
@@ -31,7 +31,7 @@ public class TuanDuiSaiShiShuJi : MonoBehaviour
         map_id,
         id
     };
-    private IEnumerator StartBingData1()
+    private IEnumerator StartBingData()
     {
 
         #region  团队赛事
@@ -65,12 +65,12 @@ public class TuanDuiSaiShiShuJi : MonoBehaviour
         for (int i = 0; i < TuanDuiSaiShi.Count; i++)
         {
             string name = TuanDuiSaiShi[i].ToString().Split('|')[0];
-            GameObject saiShi = (GameObject)Instantiate(Item);
+            GameObject saiShi = Instantiate(Item);
             saiShi.transform.parent = transform;
             saiShi.transform.localScale = new Vector3(1, 1, 1);
             saiShi.transform.Find("LeXingTeam_TuanDuiSaiShi_Name").GetComponent<Text>().text = name;
             saiShi.transform.Find("LeXingTeam_TuanDuiSaiShi_Name").GetComponent<Text>().name = "DiTu_" + TuanDuiSaiShi[i].ToString().Split('|')[2];
-            GameObject MapItem = (GameObject)Instantiate(Map);
+            GameObject MapItem = Instantiate(Map);
             MapItem.transform.parent = MapFather.transform;
             MapItem.transform.localScale = new Vector3(1, 1, 1);
             MapItem.name ="DiTu_"+ TuanDuiSaiShi[i].ToString().Split('|')[2];
@@ -80,6 +80,6 @@ public class TuanDuiSaiShiShuJi : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
         MapFather.transform.parent.GetComponent<MainMove>().SetFenYe(0);
         #endregion
-        StopCoroutine(StartBingData1());
+        StopCoroutine(StartBingData());
     }
 }
