@@ -31,48 +31,48 @@ public class GeRenQuXianTu : MonoBehaviour {
 		personal.gameObject.SetActive(false);
 		personalTongJi.gameObject.SetActive(true);
 		personalTongJi.enabled=true;
-		Test T=TagetItem.GetComponent<Test>();
+		Test chart=TagetItem.GetComponent<Test>();
 		
-		T.id=PlayerPrefs.GetString("id");
+		chart.id=PlayerPrefs.GetString("id");
 	   if (name == "1") {
             UserName.text = "最近一周步数";
             // cType 0 is weekly steps, 1 weekly distance, 2 monthly steps.
-            T.cType = 0;
+            chart.cType = 0;
 
             if(click>0)
             {
-            	T.SendMessage("Start");
+            	chart.SendMessage("Start");
             }
             else
             {	
-            	T.enabled=true;
+            	chart.enabled=true;
             }
         }
             
 
         else if (name == "2") {
             UserName.text = "最近一周里程";
-            T.cType = 1;
+            chart.cType = 1;
             if(click>0)
             {
-            	T.SendMessage("Start");
+            	chart.SendMessage("Start");
             }
             else
             {
-            	T.enabled=true;
+            	chart.enabled=true;
             }
         } 
 
         else if (name == "3") {
             UserName.text = "当月步数";
-            T.cType = 2;
+            chart.cType = 2;
             if(click>0)
             {
-            	T.SendMessage("Start");
+            	chart.SendMessage("Start");
             }
             else
             {
-            	T.enabled=true;
+            	chart.enabled=true;
             }
         } 
         else return;
