@@ -18,17 +18,17 @@ public class Choose : MonoBehaviour {
 	{
 		for(int i=0;i<GameObject.Find("Main").transform.childCount;i++)
 		{
-			Canvas a=GameObject.Find("Main").transform.GetChild(i).gameObject.GetComponent<Canvas>();
-			if(CurrentCanvas.gameObject==a.gameObject)
+			Canvas canvas=GameObject.Find("Main").transform.GetChild(i).gameObject.GetComponent<Canvas>();
+			if(CurrentCanvas.gameObject==canvas.gameObject)
 			{
-				a.gameObject.SetActive(true);
-				a.enabled = true;
+				canvas.gameObject.SetActive(true);
+				canvas.enabled = true;
 			}
 			else
 			{
-			   if(a.name!="Tools"){
-					a.gameObject.SetActive(false);
-					a.enabled = false;	
+			   if(canvas.name!="Tools"){
+					canvas.gameObject.SetActive(false);
+					canvas.enabled = false;	
 			   }
 			}
 		}

@@ -18,16 +18,16 @@ public class HealthChose : MonoBehaviour {
 	{
 		for(int i=0;i<GameObject.Find("AllText").transform.childCount;i++)
 		{
-			Image a=GameObject.Find("AllText").transform.GetChild(i).GetComponent<Image>();
-			if(CurrentCanvas.gameObject==a.gameObject)
+			Image page=GameObject.Find("AllText").transform.GetChild(i).GetComponent<Image>();
+			if(CurrentCanvas.gameObject==page.gameObject)
 			{
-				Debug.Log(a.name);
-				a.gameObject.SetActive(true);
-				GameObject.Find("AllText").GetComponent<ScrollRect>().content=a.GetComponent<RectTransform>();
+				Debug.Log(page.name);
+				page.gameObject.SetActive(true);
+				GameObject.Find("AllText").GetComponent<ScrollRect>().content=page.GetComponent<RectTransform>();
 			}
 			else
 			{
-				a.gameObject.SetActive(false);
+				page.gameObject.SetActive(false);
 			}
 		}
 	}
