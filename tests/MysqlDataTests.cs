@@ -1,4 +1,4 @@
-// Job 1: MysqlData's calls reach MariaDB through the data service (stubs/start must be running).
+// MysqlData's calls reach MariaDB through the data service (stubs/start must be running).
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Jobs 2-11: the start's scene driven by taps, read from what the screen shows
+// The start's scene driven by taps, read from what the screen shows
 // (stubs/start must be running).
 using System;
 using System.IO;
