@@ -7,12 +7,12 @@ namespace Settings
 	// 启动脚本：取服务器时间
 	public class Init : MonoBehaviour
 	{
-		public static DateTime ServiceTiem;
+		public static DateTime ServiceTime;
 
 		IEnumerator Start()
 		{
 			yield return StartCoroutine(MysqlData.MySqlExecuteQuery(GbValue.WSIP, "now", "select now() as now", "服务器时间"));
-			ServiceTiem = DateTime.Parse(MysqlData.SelectTable[0].ToString().Split('|')[0]);
+			ServiceTime = DateTime.Parse(MysqlData.SelectTable[0].ToString().Split('|')[0]);
 		}
 	}
 }

@@ -24,7 +24,7 @@ public class Test : MonoBehaviour
 
 	IEnumerator Start()
 	{
-		DateTime end = Init.ServiceTiem.Date;
+		DateTime end = Init.ServiceTime.Date;
 		DateTime start = cType == 2 ? end.AddDays(1 - end.Day) : end.AddDays(-6);
 		string item = cType == 1 ? cols.distance.ToString() : cols.step_count.ToString();
 		string values = id + "," + start.ToString("yyyy-MM-dd") + "," + end.ToString("yyyy-MM-dd");

@@ -76,7 +76,7 @@ public class TuanDuiPaiMing : MonoBehaviour
         #endregion
         #region 日期
 
-        TimeSpan ts = enddate - Init.ServiceTiem;
+        TimeSpan ts = enddate - Init.ServiceTime;
         int JLDay = ts.Days + 1;
         for (int i = 0; i < 4; i++)
         {

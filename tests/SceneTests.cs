@@ -94,7 +94,7 @@ public class SceneTests
         Assert.Equal(new[] { "Text: Riverside", "Text: Sunrise", "Text: Hilltop", "Text: Lakeside" }, Shown("Text: "));
         DateTime today = DateTime.Today, end = today.AddDays(12), begin = today.AddDays(-10);
         Assert.Equal(new[] { "LXT_HD_DateTime: " + begin.ToString("yyyy.M.d") + "-" + end.ToString("yyyy.M.d") }, Shown("LXT_HD_DateTime"));
-        string days = ((end - Init.ServiceTiem).Days + 1).ToString().PadLeft(4, '0');
+        string days = ((end - Init.ServiceTime).Days + 1).ToString().PadLeft(4, '0');
         Assert.Equal(Enumerable.Range(0, 4).Select(i => "LXT_HD_Day" + (i + 1) + ": [" + days[i] + "] at (0, 0, 0)"), Shown("LXT_HD_Day"));
         Assert.Equal(new[] { "My:Bridge: [XiaoRen] at (1.2, 0.7, 0)", "Other:Bridge: [XiaoRen] at (0.8, 0.7, 0)", "OtherClone:Pagoda: [XiaoRen] at (2.8, 0.7, 0)" },
             Scene.Screen().Where(l => l.Contains(":Bridge:") || l.Contains(":Pagoda:")));
